@@ -13,7 +13,7 @@ public static class Scenes {
 	public const int Rockets = 9;
 	public const int Ranges = 2;
 
-	public static void Main () {
+	static void Main () {
 		Open(0);
 		Console.WriteLine(Print());
 		string line;

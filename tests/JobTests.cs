@@ -150,14 +150,15 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void HealthRunsDeathHandlersBeforeItExplodes () {
+	public void HealthRunsDeathHandlersThenExplodesOnceForSeveralHits () {
 		Scenes.Open(1);
 		Play("1");
 		Health health = Object.FindObjectOfType<Health>();
 		int explosionsInHandler = -1;
 		health.OnDeath += () => explosionsInHandler = Count("Invader Explosion(Clone)");
 		health.Damage(1);
-		Play("1");
+		health.Damage(1);
+		Play("1", "1");
 		Assert.Equal(0, explosionsInHandler);
 		Assert.Equal(1, Count("Invader Explosion(Clone)"));
 		Assert.True(health == null);
@@ -192,6 +193,14 @@ public class JobTests {
 		Vector3 spin = anchor.GetComponent<Rotate>().RotationSpeed;
 		Assert.True(Math.Abs(spin.x) <= 0.2f && Math.Abs(spin.y) <= 0.2f && Math.Abs(spin.z) <= 0.2f);
 		Assert.InRange(Vector3.Distance(invader.position, anchor.position), 7f, 9f);
+		Quaternion spun = anchor.localRotation;
+		Play("60");
+		for(int i = 0; i < 60; i++)
+		{
+			spun = spun * Quaternion.Euler(spin);
+		}
+		Quaternion q = anchor.localRotation;
+		Assert.Equal(1f, Math.Abs(q.x * spun.x + q.y * spun.y + q.z * spun.z + q.w * spun.w), 5);
 		Assert.DoesNotContain(Planet(3).Orbiters, o => Vector3.Distance(o.transform.position, Planet(2).transform.position) < 1f);
 	}
 
