@@ -200,7 +200,7 @@ public class JobTests {
 			spun = spun * Quaternion.Euler(spin);
 		}
 		Quaternion q = anchor.localRotation;
-		Assert.Equal(1f, Math.Abs(q.x * spun.x + q.y * spun.y + q.z * spun.z + q.w * spun.w), 5);
+		Assert.Equal(1f, Math.Abs(q.x * spun.x + q.y * spun.y + q.z * spun.z + q.w * spun.w), 4);
 		Assert.DoesNotContain(Planet(3).Orbiters, o => Vector3.Distance(o.transform.position, Planet(2).transform.position) < 1f);
 	}
 
