@@ -9,9 +9,9 @@ using Object = UnityEngine.Object;
 // The start: does the host's part. It holds the two scenes as code, runs frames from typed input
 // and prints the screen as text.
 public static class Scenes {
-	public const int Invaders = 8;
-	public const int Rockets = 9;
-	public const int Ranges = 2;
+	const int Invaders = 8;
+	const int Rockets = 9;
+	const int Ranges = 2;
 
 	static void Main () {
 		Open(0);
@@ -100,7 +100,7 @@ public static class Scenes {
 	}
 
 	static void Loading () {
-		Text("Title", "[ PRESS CONTROLS (C) TO BEGIN ]");
+		Text("Title", "[ PRESS CONTROLS TO BEGIN ]");
 		new GameObject("Loading Menu").AddComponent<LoadingMenu>();
 	}
 
@@ -162,7 +162,7 @@ public static class Scenes {
 		spawner.DescText = Text("Description", "");
 		spawner.InstructionText = Text("Instruction", "[ FIRE1 AT A FREE PLANET TO BUILD ]");
 		Menu menu = camera.AddComponent<Menu>();
-		menu.menu = Text("Menu Panel", "[ MENU: RESTART (F9), QUIT (ESC), MOUSE LOCK (L) ]").gameObject;
+		menu.menu = Text("Menu Panel", "[ MENU: RESTART, QUIT, MOUSE LOCK ]").gameObject;
 		menu.controls = Text("Controls Panel", "[ CONTROLS: VERTICAL, HORIZONTAL, LATERAL MOVE; MOUSE X, MOUSE Y TURN; FIRE1 BUILDS; SELECT, MOUSE SCROLLWHEEL CHOOSE; MENU ]").gameObject;
 
 		GameObject hud = new GameObject("HUD");
