@@ -18,7 +18,7 @@ public struct Vector3 {
 		get { return new Vector3(0f, 0f, 0f); }
 	}
 
-	public float magnitude {
+	internal float magnitude {
 		get { return MathF.Sqrt(Dot(this, this)); }
 	}
 
@@ -102,7 +102,7 @@ public struct Quaternion {
 		return Axis(e.y, new Vector3(0f, 1f, 0f)) * Axis(e.x, new Vector3(1f, 0f, 0f)) * Axis(e.z, new Vector3(0f, 0f, 1f));
 	}
 
-	public static Quaternion Inverse (Quaternion q) {
+	internal static Quaternion Inverse (Quaternion q) {
 		return new Quaternion(-q.x, -q.y, -q.z, q.w);
 	}
 
