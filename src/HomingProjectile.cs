@@ -26,7 +26,7 @@ public class HomingProjectile : MonoBehaviour {
 			Vector3 dir = Target.position - thisTransform.position;
 			// Speed is distance per frame, not per second, so flight speed follows the frame rate.
 			body.MovePosition(thisTransform.position+(dir.normalized*Speed));
-			body.MoveRotation(Quaternion.LookRotation(dir.normalized+new Vector3(0f,-90f,0f)*2f));
+			body.MoveRotation(Quaternion.LookRotation(dir.normalized));
 			// Kept so the rocket flies on in a straight line once its target is gone.
 			lastDirection = dir;
 		}

@@ -81,8 +81,8 @@ public class RocketTower : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Switches to any collider nearer than the stored distance, which is only updated on enter and
-	/// when switching here.
+	/// Switches to any collider nearer than the stored distance, which is updated whenever a target
+	/// is taken.
 	/// </summary>
 	void OnTriggerStay(Collider collider)
 	{
@@ -99,6 +99,7 @@ public class RocketTower : MonoBehaviour {
 		else
 		{
 			CurrentTarget = collider.gameObject.transform;
+			currTargetDistance = Vector3.Distance(thisTransform.position,CurrentTarget.position);
 		}
 	}
 }

@@ -72,11 +72,11 @@ public class Wallet : MonoBehaviour {
 	/// </summary>
 	public void Bump()
 	{
-		// Grows by 2 while at most MaxIncrease above base: base 20, MaxIncrease 12 tops out at 34;
+		// Grows by FontIncrease while at most MaxIncrease above base: base 20, MaxIncrease 12 tops out at 34;
 		// Update then shrinks it 1 point per SizeTime.
 		if(display.fontSize <= fontSize + MaxIncrease)
 		{
-			display.fontSize+=2;
+			display.fontSize+=FontIncrease;
 		}
 		timer=SizeTime;
 	}

@@ -89,7 +89,7 @@ public class WaveManager : MonoBehaviour
                 {
                     NextSpecial2 += Special2Frequency;
                 }
-                else if (NumWaves == NextSpecial)
+                if (NumWaves == NextSpecial)
                 {
                     NextSpecial += SpecialFrequency;
                     HealthBoost++;
@@ -127,8 +127,8 @@ public class WaveManager : MonoBehaviour
         oaa.Enabled = false;
         if (NumWaves == NextSpecial)
         {
-            go.GetComponent<Health>().HealthPoints += (NextSpecial % SpecialFrequency+ 1);
-            go.GetComponent<Enemy>().Bounty += (NextSpecial % SpecialFrequency + 1);
+            go.GetComponent<Health>().HealthPoints += HealthBoost;
+            go.GetComponent<Enemy>().Bounty += HealthBoost;
         }
         else if (NumWaves == NextSpecial2)
         {

@@ -125,6 +125,8 @@ public class JobTests {
 		float distance = Vector3.Distance(from, target.transform.position);
 		Play("1");
 		Assert.Equal(distance - 1.5f, Vector3.Distance(rocket.transform.position, target.transform.position), 0);
+		Vector3 heading = (target.transform.position - rocket.transform.position).normalized;
+		Assert.Equal(0f, Vector3.Distance(heading, rocket.transform.rotation * new Vector3(0f, 0f, 1f)), 1);
 		for(int i = 0; i < 100 && rocket != null; i++)
 		{
 			Play("1");

@@ -98,6 +98,24 @@ public class RuleTests {
 	}
 
 	[Fact]
+	public void GloriousWavesRecurWithTheirGrowingBonusWhenBothSpecialsFallTogether () {
+		Scenes.Open(1);
+		WaveManager waves = Object.FindObjectOfType<WaveManager>();
+		waves.WaveTime = 0.5f;
+		waves.SpawnDelayTime = 0f;
+		waves.SpecialFrequency = 2;
+		waves.Special2Frequency = 2;
+		Planet(1).CaptureThreshold = 1000;
+		while(waves.NumWaves < 4)
+		{
+			Play("1");
+		}
+		Assert.Equal(4, waves.NextSpecial);
+		Assert.Equal(3, waves.enemies.Last().GetComponent<Health>().HealthPoints);
+		Assert.Equal(7, waves.enemies.Last().GetComponent<Enemy>().Bounty);
+	}
+
+	[Fact]
 	public void RocketTowerSwitchesToANearerInvaderAndDropsOneThatLeaves () {
 		Quiet();
 		GameObject prefab = Camera.main.GetComponent<SpawnOnMouseClick>().Spawns[0].ToSpawn;
