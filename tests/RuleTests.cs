@@ -27,6 +27,16 @@ public class RuleTests {
 		return ((GameObject)Object.Instantiate(invader, position, Quaternion.identity)).transform;
 	}
 
+	// The game with waves back to back, one invader a frame, and Planet 1 never captured.
+	static WaveManager QuickWaves () {
+		Scenes.Open(1);
+		WaveManager waves = Object.FindObjectOfType<WaveManager>();
+		waves.WaveTime = 0.5f;
+		waves.SpawnDelayTime = 0f;
+		Planet(1).CaptureThreshold = 1000;
+		return waves;
+	}
+
 	[Fact]
 	public void PlanetIsCapturedAtTheThresholdAndFreedOnlyBelowAFifth () {
 		Quiet();
@@ -69,11 +79,7 @@ public class RuleTests {
 
 	[Fact]
 	public void WavesGrowAndGloriousAndMultitudinousWavesBoostInvaders () {
-		Scenes.Open(1);
-		WaveManager waves = Object.FindObjectOfType<WaveManager>();
-		waves.WaveTime = 0.5f;
-		waves.SpawnDelayTime = 0f;
-		Planet(1).CaptureThreshold = 1000;
+		WaveManager waves = QuickWaves();
 		string screen = null;
 		while(waves.NumWaves < 3)
 		{
@@ -99,13 +105,9 @@ public class RuleTests {
 
 	[Fact]
 	public void GloriousWavesRecurWithTheirGrowingBonusWhenBothSpecialsFallTogether () {
-		Scenes.Open(1);
-		WaveManager waves = Object.FindObjectOfType<WaveManager>();
-		waves.WaveTime = 0.5f;
-		waves.SpawnDelayTime = 0f;
+		WaveManager waves = QuickWaves();
 		waves.SpecialFrequency = 2;
 		waves.Special2Frequency = 2;
-		Planet(1).CaptureThreshold = 1000;
 		while(waves.NumWaves < 4)
 		{
 			Play("1");
