@@ -35,19 +35,19 @@ public class Wallet : MonoBehaviour {
 		}
 	}
 
-	public static void AddMoney(int a)
+	public static void AddMoney(int amount)
 	{
-		Money+=a;
+		Money+=amount;
 		Instance.Bump();
 		Instance.SetText();
 	}
 
-	public static bool RemoveMoney(int s)
+	public static bool RemoveMoney(int amount)
 	{
 		// Returns false and leaves Money unchanged when funds are short.
-		if(Money>=s)
+		if(Money>=amount)
 		{
-			Money-=s;
+			Money-=amount;
 			Instance.SetText();
 			return true;
 		}
